@@ -27,13 +27,12 @@ public class iTween : MonoBehaviour
         return table;
     }
 
-    // Slides target to the given "x", "y" or "z" over "time" seconds of game time.
+    // Slides target to the given "y" over "time" seconds of game time.
     public static void MoveTo(GameObject target, Hashtable args) => target.AddComponent<iTween>().StartCoroutine(Move(target.transform, args));
 
     static IEnumerator Move(Transform transform, Hashtable args)
     {
-        Vector3 from = transform.position;
-        Vector3 to = new Vector3 { x = Axis(args, "x", from.x), y = Axis(args, "y", from.y), z = Axis(args, "z", from.z) };
+        float from = transform.position.y, to = Convert.ToSingle(args["y"]);
         float startTime = Time.time, t = 0;
         const float overshoot = 1.70158f;
         while (t < 1)
@@ -43,9 +42,7 @@ public class iTween : MonoBehaviour
             float eased = (EaseType)args["easeType"] == EaseType.easeInBack
                 ? t * t * ((overshoot + 1) * t - overshoot)
                 : (t - 1) * (t - 1) * ((overshoot + 1) * (t - 1) + overshoot) + 1;
-            transform.position = t < 1 ? new Vector3 { x = from.x + (to.x - from.x) * eased, y = from.y + (to.y - from.y) * eased, z = from.z + (to.z - from.z) * eased } : to;
+            transform.position.y = t < 1 ? from + (to - from) * eased : to;
         }
     }
-
-    static float Axis(Hashtable args, string name, float current) => args.Contains(name) ? Convert.ToSingle(args[name]) : current;
 }
