@@ -78,8 +78,11 @@ public class GameOver : MonoBehaviour
                 earningTxt.gameObject.SetActive(false);
                 mAudioSource1.Play();
                 skippedLevelText.text = "You Have Skip Level No " + PlayerPrefs.GetInt("Level");
-                // Raises the unlock count each time this screen opens for a skip.
-                PlayerPrefs.SetInt("UnlockedLevel", PlayerPrefs.GetInt("UnlockedLevel") + 1);
+                // Unlocks only when the highest unlocked level is skipped, as for a completed level.
+                if (PlayerPrefs.GetInt("UnlockedLevel") == PlayerPrefs.GetInt("Level"))
+                {
+                    PlayerPrefs.SetInt("UnlockedLevel", PlayerPrefs.GetInt("UnlockedLevel") + 1);
+                }
                 levelSkippedDialog.SetActive(true);
                 NextButtonSkip.SetActive(true);
             }

@@ -71,6 +71,9 @@ public class ScreenTests
         Assert.Equal(8, GetInt("UnlockedLevel"));
         Assert.Equal(1, Time.timeScale);
 
+        GameOver("GameOver=LevelSkipped", "Level=2", "UnlockedLevel=4");
+        Assert.Equal(4, GetInt("UnlockedLevel"));
+
         screen = GameOver("GameOver=LevelSkipped", "Level=25");
         Assert.False(screen.buttons.activeSelf);
         Assert.True(screen.timeTxt.gameObject.activeSelf);
