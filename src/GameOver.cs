@@ -115,7 +115,7 @@ public class GameOver : MonoBehaviour
             if (((PlayerPrefs.GetInt("RateUs") == 0) && (PlayerPrefs.GetInt("Level") == 1)) || (PlayerPrefs.GetInt("Level") == 3 || PlayerPrefs.GetInt("Level") == 6 || PlayerPrefs.GetInt("Level") == 10 || PlayerPrefs.GetInt("Level") == 13 || PlayerPrefs.GetInt("Level") == 16 || PlayerPrefs.GetInt("Level") == 19 || PlayerPrefs.GetInt("Level") == 22 || PlayerPrefs.GetInt("Level") == 25))
             {
 
-                iTween.MoveTo(dialog, iTween.Hash("y", (float)1.75, "easeType", iTween.EaseType.easeOutBack, "loopType", iTween.LoopType.none, "time", 1f));
+                iTween.MoveTo(dialog, iTween.Hash("y", 1.75f, "easeType", iTween.EaseType.easeOutBack, "loopType", iTween.LoopType.none, "time", 1f));
 
             }
 			if(PlayerPrefs.GetInt("Level") < 25)
@@ -136,7 +136,7 @@ public class GameOver : MonoBehaviour
         PlayerPrefs.SetInt("TotalEarning", totalEarning);
         timeTxt.text = " " + PlayerPrefs.GetInt("Time") + " Sec";
 
-		earningTxt.GetComponent<Text>().text = " $ "+ PlayerPrefs.GetInt("Earning");
+		earningTxt.text = " $ "+ PlayerPrefs.GetInt("Earning");
 	}
 	
 	void Update () {		      
@@ -189,14 +189,14 @@ public class GameOver : MonoBehaviour
     {
         Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.game");
         PlayerPrefs.SetInt("RateUs", 1);
-        iTween.MoveTo(dialog, iTween.Hash("y", (float)-10, "easeType", iTween.EaseType.easeInBack, "loopType", iTween.LoopType.none, "time", 1f));
+        iTween.MoveTo(dialog, iTween.Hash("y", -10f, "easeType", iTween.EaseType.easeInBack, "loopType", iTween.LoopType.none, "time", 1f));
     }
 
     public void rateUsNo()
     {
         // Keeps RateUs at 0, so the level 1 prompt can appear again.
         PlayerPrefs.SetInt("RateUs", 0);
-        iTween.MoveTo(dialog, iTween.Hash("y", (float)-10, "easeType", iTween.EaseType.easeInBack, "loopType", iTween.LoopType.none, "time", 1f));
+        iTween.MoveTo(dialog, iTween.Hash("y", -10f, "easeType", iTween.EaseType.easeInBack, "loopType", iTween.LoopType.none, "time", 1f));
     }
 
     IEnumerator waitforLevelLoad()
