@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 
-//This script is for playing the level chmposen by user while playing the game 
+//This script is for playing the level chosen by user while playing the game 
 public class LevelSelection : MonoBehaviour
 {
 	public GameObject unlockaddbutton;
